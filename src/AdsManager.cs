@@ -37,6 +37,7 @@ public class AdsManager : MonoBehaviour {
 		
 		// Fetched at start so an interstitial can be ready when first shown.
 		LoadInstertitialsAds();
+		ShowBootupAds();
         
 	}
 
@@ -45,6 +46,9 @@ public class AdsManager : MonoBehaviour {
     private string _androidApiKey = "FLURRY_API_KEY";
 
     int boutupCounter = 1;
+
+    // The promotion server, set in the scene.
+    public string promotionServerUrl = "https://promo-server.example/ads.php";
 
     public void OnRequestFinished(HTTPRequest request, HTTPResponse response) {
         var responseObject = JsonUtility.FromJson<CrossPromotionDownloadedData>(response.DataAsText);
@@ -83,7 +87,7 @@ public class AdsManager : MonoBehaviour {
 
     public void LoadMyCrossPromotionAds()
     {
-        var request = new HTTPRequest(new Uri("https://promo-server.example/ads.php"), HTTPMethods.Post, OnRequestFinished);
+        var request = new HTTPRequest(new Uri(promotionServerUrl), HTTPMethods.Post, OnRequestFinished);
         request.AddField("package", "com.example.gtracing.bike");
         request.AddField("platform", "android");
         request.Send();

@@ -649,14 +649,14 @@ public class GameManager : MonoBehaviour {
             {
                 Debug.Log("working  "+Players[Constants.activePlayer].transform.GetChild(5));
                // The bike's scripts are on its sixth child, so messages for the bike go to
-               // GetChild(5). The bike branch sends "SpedCheck" instead of "SpeedCheck".
-               Players[Constants.activePlayer].transform.GetChild(5).SendMessage("SpedCheck");
+               // GetChild(5).
+               Players[Constants.activePlayer].transform.GetChild(5).SendMessage("SpeedCheck");
             }
             Players[Constants.activePlayer].transform.root.gameObject.SetActive(false);
             Instantiate(Effect, vehicalPosition, transform.rotation);
-            // The method named "ActivePlayer" on this component runs half a second later. Unlike
+            // HudmenuCheck switches the controls to the new vehicle half a second later. Unlike
             // modes 0 and 1, the camera is not stopped here.
-            Invoke("ActivePlayer", 0.5f);
+            Invoke("HudmenuCheck", 0.5f);
             
             Constants.activePlayer = carToSwap;
             Debug.Log(carToSwap);

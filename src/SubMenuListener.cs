@@ -51,7 +51,7 @@ public class SubMenuListener : MonoBehaviour {
 			if(Application.platform == RuntimePlatform.Android)
 			{
 				// An interstitial is requested only on Android.
-				GameObject.FindGameObjectWithTag("AdsManager").SendMessage("RequestInterstitial");
+				AdsManager.LoadInstertitialsAds();
 			}
 			break;
 		case "RestartButton":
