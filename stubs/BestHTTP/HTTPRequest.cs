@@ -62,9 +62,9 @@ namespace BestHTTP
 
     public class HTTPResponse
     {
-        public HTTPResponse(byte[] data) => Data = data;
+        readonly byte[] Data;
 
-        public byte[] Data { get; }
+        public HTTPResponse(byte[] data) => Data = data;
 
         public string DataAsText => Encoding.UTF8.GetString(Data);
 
