@@ -51,6 +51,9 @@ public class AdsManager : MonoBehaviour {
     public string promotionServerUrl = "https://promo-server.example/ads.php";
 
     public void OnRequestFinished(HTTPRequest request, HTTPResponse response) {
+        // A failed request hands on a null response: nothing changes.
+        if (response == null)
+            return;
         var responseObject = JsonUtility.FromJson<CrossPromotionDownloadedData>(response.DataAsText);
 
         // A reply promoting this same game is ignored, leaving the promotion URL and sprites
@@ -65,6 +68,8 @@ public class AdsManager : MonoBehaviour {
         new HTTPRequest(new Uri(responseObject.mainMenuAdLink.ToString()),
         (HTTPRequest newRequest, HTTPResponse newResponse) =>
         {
+            if (newResponse == null)
+                return;
             Constants.MenuAdsSprite = Sprite.Create(newResponse.DataAsTexture2D, new Rect(0, 0, (float)newResponse.DataAsTexture2D.width, (float)newResponse.DataAsTexture2D.height), new Vector2(0, 0));
         }).Send();
 
@@ -72,6 +77,8 @@ public class AdsManager : MonoBehaviour {
         new HTTPRequest(new Uri(responseObject.subMenuHorozontalAdLink.ToString()),
         (HTTPRequest newRequest, HTTPResponse newResponse) =>
         {
+            if (newResponse == null)
+                return;
             Constants.SubmenuSprite = Sprite.Create(newResponse.DataAsTexture2D, new Rect(0, 0, (float)newResponse.DataAsTexture2D.width, (float)newResponse.DataAsTexture2D.height), new Vector2(0, 0));
         }).Send();
 
@@ -79,6 +86,8 @@ public class AdsManager : MonoBehaviour {
         new HTTPRequest(new Uri(responseObject.quitMenuAdLink.ToString()),
         (HTTPRequest newRequest, HTTPResponse newResponse) =>
         {
+            if (newResponse == null)
+                return;
             Constants.QuitAdsSprite = Sprite.Create(newResponse.DataAsTexture2D, new Rect(0, 0, (float)newResponse.DataAsTexture2D.width, (float)newResponse.DataAsTexture2D.height), new Vector2(0, 0));
         }).Send();
 

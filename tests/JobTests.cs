@@ -254,12 +254,40 @@ public class JobTests
         self.Stop();
     }
 
-    static System.Net.HttpListener Promote(string package, out string url)
+    [Fact]
+    public void AFailedPromotionRequestOrImageDownloadIsSkipped()
+    {
+        var dead = "http://127.0.0.1:" + FreePort() + "/";
+        var log = Play("GameMode=0 CurrentLevelGM0=1 promo=" + dead + "ads.php", "send AdsManager LoadMyCrossPromotionAds");
+        var port = FreePort();
+        var server = new System.Net.HttpListener();
+        server.Prefixes.Add("http://127.0.0.1:" + port + "/");
+        server.Start();
+        var json = "{'packageName':'com.example.failed','mainMenuAdLink':'X','subMenuHorozontalAdLink':'X','quitMenuAdLink':'X'}";
+        server.GetContextAsync().ContinueWith(context =>
+        {
+            using var reply = context.Result.Response;
+            reply.OutputStream.Write(System.Text.Encoding.UTF8.GetBytes(json.Replace('\'', '"').Replace("X", dead + "a.png")));
+        });
+        log += Play("GameMode=0 CurrentLevelGM0=1 promo=http://127.0.0.1:" + port + "/ads.php", "send AdsManager LoadMyCrossPromotionAds");
+        server.Stop();
+        Assert.Equal("market://details?id=com.example.failed", Constants.CrossPromotionGameUrl);
+        Assert.Equal(4, Regex.Matches(log, "Request to .* failed").Count);
+        Assert.DoesNotContain("NullReferenceException", log);
+    }
+
+    static int FreePort()
     {
         var probe = new TcpListener(System.Net.IPAddress.Loopback, 0);
         probe.Start();
         var port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
         probe.Stop();
+        return port;
+    }
+
+    static System.Net.HttpListener Promote(string package, out string url)
+    {
+        var port = FreePort();
         url = "http://127.0.0.1:" + port + "/ads.php";
         return PromoServer.Start(port, package);
     }

@@ -51,7 +51,7 @@ namespace BestHTTP
                 using var reply = client.Send(message);
                 response = new HTTPResponse(reply.Content.ReadAsByteArrayAsync().Result);
             }
-            catch (HttpRequestException e)
+            catch (Exception e)
             {
                 Debug.LogError("Request to " + uri + " failed: " + e.Message);
             }
