@@ -65,30 +65,30 @@ public class AdsManager : MonoBehaviour {
 
         // Each download runs independently; the sprite spans the whole texture with its pivot at
         // the bottom-left.
-        new HTTPRequest(new Uri(responseObject.mainMenuAdLink.ToString()),
+        new HTTPRequest(new Uri(responseObject.mainMenuAdLink),
         (HTTPRequest newRequest, HTTPResponse newResponse) =>
         {
             if (newResponse == null)
                 return;
-            Constants.MenuAdsSprite = Sprite.Create(newResponse.DataAsTexture2D, new Rect(0, 0, (float)newResponse.DataAsTexture2D.width, (float)newResponse.DataAsTexture2D.height), new Vector2(0, 0));
+            Constants.MenuAdsSprite = Sprite.Create(newResponse.DataAsTexture2D, new Rect(0, 0, newResponse.DataAsTexture2D.width, newResponse.DataAsTexture2D.height), new Vector2(0, 0));
         }).Send();
 
 
-        new HTTPRequest(new Uri(responseObject.subMenuHorozontalAdLink.ToString()),
+        new HTTPRequest(new Uri(responseObject.subMenuHorozontalAdLink),
         (HTTPRequest newRequest, HTTPResponse newResponse) =>
         {
             if (newResponse == null)
                 return;
-            Constants.SubmenuSprite = Sprite.Create(newResponse.DataAsTexture2D, new Rect(0, 0, (float)newResponse.DataAsTexture2D.width, (float)newResponse.DataAsTexture2D.height), new Vector2(0, 0));
+            Constants.SubmenuSprite = Sprite.Create(newResponse.DataAsTexture2D, new Rect(0, 0, newResponse.DataAsTexture2D.width, newResponse.DataAsTexture2D.height), new Vector2(0, 0));
         }).Send();
 
 
-        new HTTPRequest(new Uri(responseObject.quitMenuAdLink.ToString()),
+        new HTTPRequest(new Uri(responseObject.quitMenuAdLink),
         (HTTPRequest newRequest, HTTPResponse newResponse) =>
         {
             if (newResponse == null)
                 return;
-            Constants.QuitAdsSprite = Sprite.Create(newResponse.DataAsTexture2D, new Rect(0, 0, (float)newResponse.DataAsTexture2D.width, (float)newResponse.DataAsTexture2D.height), new Vector2(0, 0));
+            Constants.QuitAdsSprite = Sprite.Create(newResponse.DataAsTexture2D, new Rect(0, 0, newResponse.DataAsTexture2D.width, newResponse.DataAsTexture2D.height), new Vector2(0, 0));
         }).Send();
 
 
