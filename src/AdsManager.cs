@@ -97,7 +97,7 @@ public class AdsManager : MonoBehaviour {
     public void LoadMyCrossPromotionAds()
     {
         var request = new HTTPRequest(new Uri(promotionServerUrl), HTTPMethods.Post, OnRequestFinished);
-        request.AddField("package", "com.example.gtracing.bike");
+        request.AddField("package", Constants.PakageName);
         request.AddField("platform", "android");
         request.Send();
     }
