@@ -130,7 +130,7 @@ public class GameManager : MonoBehaviour {
 
         // This first call places the vehicle before the rating menu and ads are set up. It is
         // called again at the end of Start.
-        SetTractorPosition();
+        SetPlayerPosition();
         //for on off sound
         
         
@@ -150,7 +150,7 @@ public class GameManager : MonoBehaviour {
         
         LoadAds();
         
-        SetTractorPosition();
+        SetPlayerPosition();
     }
 
    
@@ -196,7 +196,7 @@ public class GameManager : MonoBehaviour {
     /// The spawn point and heading are set on the first active object tagged "Player". Level
     /// numbers outside the listed cases leave that object where it is.
     /// </summary>
-    void SetTractorPosition()
+    void SetPlayerPosition()
     {
 
         // Mode 0 uses a fixed position per level, and each level resets the rotation to zero.
