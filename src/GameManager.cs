@@ -37,9 +37,9 @@ public class GameManager : MonoBehaviour {
                 hud.SetActive(false);
             }
             hudmenuboat = GameObject.FindGameObjectsWithTag("boathandle");
-            foreach (GameObject hud2 in hudmenuboat)
+            foreach (GameObject hud in hudmenuboat)
             {
-                hud2.SetActive(false);
+                hud.SetActive(false);
             }
         }
         // The level prefab is created in Awake so its objects, such as the "startpos" marker,
