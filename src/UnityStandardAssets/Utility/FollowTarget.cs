@@ -10,7 +10,7 @@ namespace UnityStandardAssets.Utility
 
         public void Update()
         {
-            if (target == false)
+            if (!target)
             {
                 // True when GameMode is 0, 1 or unset.
                 if (PlayerPrefs.GetInt("GameMode", 0) == 0 || PlayerPrefs.GetInt("GameMode", 1) == 1)

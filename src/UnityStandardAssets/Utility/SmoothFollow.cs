@@ -14,7 +14,7 @@ namespace UnityStandardAssets.Utility
 
         public void Update()
         {
-            if (target == false)
+            if (!target)
             {
                 target = GameObject.FindGameObjectWithTag("Player").transform;
             }
