@@ -11,8 +11,8 @@ using Xunit;
 // The engine stand-in is static: one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each job of the game through the example's scene, as a player would drive it.</summary>
-public class JobTests
+/// <summary>The game through the example's scene, as a player would drive it.</summary>
+public class GameTests
 {
     static StringWriter output;
 
